@@ -50,8 +50,7 @@ namespace Stubs
 						updated++;
 					}
 					response.ContentType = "application/json";
-					response.Close(System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { Updated = updated, Failed = list.Count - updated })), false);
-					continue;
+					response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { Updated = updated, Failed = list.Count - updated })));
 				}
 				response.Close();
 			}
