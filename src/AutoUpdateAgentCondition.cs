@@ -36,18 +36,24 @@ namespace PeldeZa
 		public void Stop() => _timer.Stop();
 
 		/// <summary>
-		/// async void: an exception thrown by request escapes uncaught, and with AutoReset a slow
-		/// tick can overlap the next one.
+		/// async void: with AutoReset a slow tick can overlap the next one.
 		/// </summary>
 		private async void OnTimedEvent(Object sender, ElapsedEventArgs e)
 		{
 			if (request != null)
 			{
-				List<AccountConditionRequrest> req = await request();
-				var result = await BatchUpdateConditionsAsync(req);
-				if (result != null)
+				try
 				{
-					Serilog.Log.Debug($"UpdateAgentCondition Succes {result.Updated}, Failed {result.Failed}");
+					List<AccountConditionRequrest> req = await request();
+					var result = await BatchUpdateConditionsAsync(req);
+					if (result != null)
+					{
+						Serilog.Log.Debug($"UpdateAgentCondition Succes {result.Updated}, Failed {result.Failed}");
+					}
+				}
+				catch (Exception ex)
+				{
+					Log.Error("Error UpdateAgentCondition, " + ex.Message);
 				}
 			}
 		}
@@ -76,8 +82,6 @@ namespace PeldeZa
 				session.SetRequestTambahan(request);
 
 				var response = await client.ExecuteAsync<AccountConditionResponse>(request);
-				// Data is taken before the status check, so a failed call may still return parsed
-				// counts, or null.
 				Hasil = response.Data;
 				if (response.StatusCode == HttpStatusCode.OK && response.ResponseStatus == ResponseStatus.Completed)
 				{
@@ -85,6 +89,7 @@ namespace PeldeZa
 					return Hasil;
 				}
 				Log.Error("Error UpdateAgentCondition, " + response.Content);
+				return null;
 			}
 			catch (Exception ex)
 			{

@@ -42,7 +42,8 @@ public class AutoUpdateAgentConditionTests
 	[Fact]
 	public async Task EachTickPostsWhatRequestSupplies()
 	{
-		_updater.request = () => Task.FromResult(_list);
+		int ticks = 0;
+		_updater.request = () => ticks++ == 0 ? throw new InvalidOperationException() : Task.FromResult(_list);
 		_updater.Start();
 		for (int i = 0; i < 50 && _backend.Conditions.Count < 2; i++)
 		{
