@@ -48,7 +48,7 @@ namespace PeldeZa
 					var result = await BatchUpdateConditionsAsync(req);
 					if (result != null)
 					{
-						Serilog.Log.Debug($"UpdateAgentCondition Succes {result.Updated}, Failed {result.Failed}");
+						Log.Debug($"UpdateAgentCondition Succes {result.Updated}, Failed {result.Failed}");
 					}
 				}
 				catch (Exception ex)
