@@ -73,9 +73,7 @@ namespace PeldeZa
 				ApiSession session = ChatM.ApiSession.Clone();
 
 				RestClient client = session.client;
-				RestRequest request = new RestRequest("Services/Obsalin/Account/UpdateConditions", Method.Get);
-				// The verb is switched to POST after construction, so the server sees POST.
-				request.Method = Method.Post;
+				RestRequest request = new RestRequest("Services/Obsalin/Account/UpdateConditions", Method.Post);
 				var body = JsonConvert.SerializeObject(saveRequest);
 				request.AddJsonBody(body);
 
